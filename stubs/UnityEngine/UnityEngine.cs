@@ -309,7 +309,8 @@ public static class Engine {
 		}
 		gui.Clear();
 		All("OnGUI");
-		if (string.Join(" ", gui) != shownGui) Say("gui " + (shownGui = string.Join(" ", gui)));
+		var screen = string.Join(" ", gui);
+		if (screen != shownGui) Say("gui " + (shownGui = screen));
 		foreach (var o in dead)
 			if (objects.Remove(o)) Say("destroyed " + o.name);
 		dead.Clear();
