@@ -42,6 +42,9 @@ public class GameTests {
 	public void KeypadEnterInTheMenuPlaysTheSelectionAndStartsTheGame() {
 		var o = Play("201", "1 KeypadEnter");
 		Assert.Contains("4.02 play selection_menu once\n4.02 gui []\n4.02 level GameScene", o);
+		// an arrow or the stick held over two frames moves the selection once, off the start
+		Assert.DoesNotContain("selection_menu", Play("201", "2 UpArrow", "1 KeypadEnter"));
+		Assert.DoesNotContain("selection_menu", Play("201", "2 RightArrow", "1 KeypadEnter"));
 	}
 
 	[Fact]
@@ -134,6 +137,7 @@ public class GameTests {
 		Assert.Contains("4.06 gui [Reprendre] [Menu]\nfish 0.10 0.00 0\ncamera 0.10 0.00 0\n4.48 fish isBouge False\n", o);
 		Assert.Contains("fish 0.20 0.00 0", o);
 		Assert.Contains("4.54 level GameScene", o);
+		Assert.Contains("4.12 level GameScene", InGame("1 RightArrow JoystickButton7", "2 DownArrow", "click Menu"));
 	}
 
 	[Fact]

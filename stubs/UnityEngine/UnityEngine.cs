@@ -234,15 +234,22 @@ public static class Time {
 public static class Input {
 	public static bool GetKey(KeyCode key) => Engine.keys.Contains(key);
 
-	public static bool GetKeyDown(string name) {
-		var key = name == "enter" ? KeyCode.KeypadEnter : Enum.Parse<KeyCode>(name, true);
-		return GetKey(key) && !Engine.held.Contains(key);
-	}
+	public static bool GetKeyDown(string name) => GetKeyDown(name == "enter" ? KeyCode.KeypadEnter : Enum.Parse<KeyCode>(name, true));
+
+	public static bool GetKeyDown(KeyCode key) => GetKey(key) && !Engine.held.Contains(key);
 
 	public static float GetAxis(string name) =>
 		name == "Horizontal" ? Axis(KeyCode.RightArrow, KeyCode.LeftArrow) : name == "Vertical" ? Axis(KeyCode.UpArrow, KeyCode.DownArrow) : 0;
 
 	static float Axis(KeyCode plus, KeyCode minus) => (GetKey(plus) ? 1 : 0) - (GetKey(minus) ? 1 : 0);
+}
+
+public enum EventType { Layout, Repaint }
+
+// OnGUI runs once a frame here, for the repaint.
+public class Event {
+	public static Event current = new Event();
+	public EventType type = EventType.Repaint;
 }
 
 public static class Screen {

@@ -28,6 +28,7 @@ public class FishScript : MonoBehaviour {
 
 	
 	private int compte;
+	private bool axeTenu;
 	public int choix;
 	private Color couleur1 = Color.green;
 	private Color couleur2 = Color.white;
@@ -322,11 +323,15 @@ public class FishScript : MonoBehaviour {
 		}
 		if(Time.timeScale==0 && pause){
 			
-			if(Input.GetKey (KeyCode.UpArrow)||Input.GetKey (KeyCode.DownArrow) || Input.GetAxis("Vericale") == 1f || Input.GetAxis("Vericale") == -1f ){
-				Color echange = couleur1;
-				couleur1 = couleur2;
-				couleur2 = echange;
-				compte = (compte+1)%2;
+			bool axe = Input.GetAxis("Vericale") == 1f || Input.GetAxis("Vericale") == -1f;
+			if(Event.current.type == EventType.Repaint){
+				if(Input.GetKeyDown (KeyCode.UpArrow)||Input.GetKeyDown (KeyCode.DownArrow) || (axe && !axeTenu) ){
+					Color echange = couleur1;
+					couleur1 = couleur2;
+					couleur2 = echange;
+					compte = (compte+1)%2;
+				}
+				axeTenu = axe;
 			}
 			
 			GUI.color = couleur1;

@@ -6,6 +6,7 @@ public class StartGame : MonoBehaviour {
 	private int i;
 
 	private int compte;
+	private bool axeTenu;
 	private Color couleur1 = Color.green;
 	private Color couleur2 = Color.white;
 	
@@ -34,11 +35,15 @@ public class StartGame : MonoBehaviour {
 		Application.LoadLevel("GameScene");
 	}
 	void OnGUI(){
-		if(Input.GetKey (KeyCode.UpArrow)||Input.GetKey (KeyCode.DownArrow) || Input.GetAxis("Horizontal") <0 || Input.GetAxis("Horizontal") >0  ){
-			Color echange = couleur1;
-			couleur1 = couleur2;
-			couleur2 = echange;
-			compte = (compte+1)%2;
+		bool axe = Input.GetAxis("Horizontal") <0 || Input.GetAxis("Horizontal") >0;
+		if(Event.current.type == EventType.Repaint){
+			if(Input.GetKeyDown (KeyCode.UpArrow)||Input.GetKeyDown (KeyCode.DownArrow) || (axe && !axeTenu) ){
+				Color echange = couleur1;
+				couleur1 = couleur2;
+				couleur2 = echange;
+				compte = (compte+1)%2;
+			}
+			axeTenu = axe;
 		}
 
 		GUI.color = new Color(1, 1, 1, 0f);
