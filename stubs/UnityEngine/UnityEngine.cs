@@ -244,7 +244,7 @@ public static class Input {
 	static float Axis(KeyCode plus, KeyCode minus) => (GetKey(plus) ? 1 : 0) - (GetKey(minus) ? 1 : 0);
 }
 
-public enum EventType { Layout, Repaint }
+public enum EventType { Repaint }
 
 // OnGUI runs once a frame here, for the repaint.
 public class Event {
