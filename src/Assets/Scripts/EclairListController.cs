@@ -25,7 +25,7 @@ public class EclairListController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if(Time.timeSinceLevelLoad - lastEclair > (float)(0.6)){
+		if(Time.timeSinceLevelLoad - lastEclair > 0.6f){
 			desactiveEclair(indexCurrentEclair);
 			indexCurrentEclair = (indexCurrentEclair+1) % nbEclairs;
 			activeEclair(indexCurrentEclair);
