@@ -26,9 +26,7 @@ public class GraviteScript : MonoBehaviour
 				rigidbody2D.velocity = Vector3.zero;
 				//on prends la direction entre le joueur et la gravity
 				Vector3 sense = target.transform.position - this.transform.position;
-				Bounds b = target.renderer.bounds;
-				Vector3 size = b.size;
-				Debug.Log(size.x);
+				Debug.Log(target.renderer.bounds.size.x);
 				//la force ajouté est sense*le coef atténiant avec distance * le coef de gravite * la taille du trou noir
 				rigidbody2D.AddForce(sense.normalized * (1-(distance/this.maxGravDist))*this.maxGravity*(2*target.renderer.bounds.size.x));
 			}
