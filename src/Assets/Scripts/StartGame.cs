@@ -3,7 +3,7 @@ using UnityEngine;
 public class StartGame : MonoBehaviour {
 	public AudioClip[] listMusique;
 	public AudioClip selection_menu;
-	private int i;
+	private int indexMusique;
 
 	private int compte;
 	private bool axeTenu;
@@ -19,10 +19,10 @@ public class StartGame : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		if(!audio.isPlaying){
-			if(i==0){ 
-				i=1;
+			if(indexMusique==0){ 
+				indexMusique=1;
 			}
-			audio.clip = listMusique[i];
+			audio.clip = listMusique[indexMusique];
 			audio.Play();
 		}
 		if(Input.GetKey(KeyCode.JoystickButton0)||Input.GetKey(KeyCode.KeypadEnter)){
